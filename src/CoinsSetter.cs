@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CoinsSetter : MonoBehaviour
+{
+    Text myText;
+
+
+    void Awake()
+    {
+        myText = GetComponent<Text>();
+    }
+    void OnEnable ()
+    {
+        SetValue();
+        GuiManager.OnChangeCoins += SetValue;
+    }
+    void OnDisable ()
+    {
+        GuiManager.OnChangeCoins -= SetValue;
+    }
+
+    void SetValue ()
+    {
+        // "#,#" adds group separators, e.g. 1234567 as 1,234,567; zero shows as empty text.
+        myText.text = GuiManager.coins.ToString("#,#");
+    }
+}
