@@ -1,5 +1,5 @@
 // Stand-in for UFE's character selection screen: the hovered fighter's preview model, built when
-// the screen is shown and replaced on each hover, and a player's pick.
+// the screen is shown, replaced on each hover and removed when the screen goes, and a player's pick.
 using UnityEngine;
 
 public class DefaultCharacterSelectionScreen : MonoBehaviour
@@ -10,6 +10,11 @@ public class DefaultCharacterSelectionScreen : MonoBehaviour
     void Awake()
     {
         SetHoverIndex(1, 0);
+    }
+
+    void OnDisable()
+    {
+        Destroy(gameObjectPlayer1);
     }
 
     public void SetHoverIndex(int player, int characterIndex)

@@ -103,7 +103,7 @@ public static class UFE
             model.tag = fighters.Count == 0 ? "Player" : "Untagged";
             fighters.Add(model);
         }
-        Console.WriteLine("UFE: " + gameMode + " fight on " + stage + ": " + player1.characterName + " vs "
+        Console.WriteLine("UFE: " + gameMode + " fight" + (stage == null ? "" : " on " + stage) + ": " + player1.characterName + " vs "
             + player2.characterName + (player2.isAlt ? " in costume " + player2.selectedCostume : "") + (cpu[2] ? " (CPU)" : ""));
         if (OnGameBegin != null)
         {

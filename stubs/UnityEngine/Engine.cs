@@ -70,7 +70,8 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame()
+        // Returns whether the frame ended with a scene load, whose scripts start in the next frame.
+        public static bool Frame()
         {
             frame++;
             foreach (Timer timer in timers.ToArray())
@@ -91,26 +92,30 @@ namespace UnityEngine
                     Step(routine);
                 }
             }
-            List<MonoBehaviour> live = Live();
-            foreach (MonoBehaviour behaviour in live)
+            // A script that a Start enables starts in the same frame.
+            List<MonoBehaviour> fresh;
+            while ((fresh = Live().FindAll(b => !b.started)).Count > 0)
             {
-                if (behaviour.on && !behaviour.started)
+                foreach (MonoBehaviour behaviour in fresh)
                 {
-                    behaviour.started = true;
-                    Call(behaviour, "Start");
+                    if (behaviour.on && !behaviour.started)
+                    {
+                        behaviour.started = true;
+                        Call(behaviour, "Start");
+                    }
                 }
             }
-            foreach (MonoBehaviour behaviour in live)
+            foreach (MonoBehaviour behaviour in Live())
             {
                 if (behaviour.on && behaviour.started)
                 {
                     Call(behaviour, "Update");
                 }
             }
-            EndFrame();
+            return EndFrame();
         }
 
-        static void EndFrame()
+        static bool EndFrame()
         {
             foreach (Object obj in doomed.ToArray())
             {
@@ -128,7 +133,9 @@ namespace UnityEngine
                 timers.Clear();
                 routines.Clear();
                 Build(() => sceneLoader(scene));
+                return true;
             }
+            return false;
         }
 
         internal static void LoadScene(string scene)
