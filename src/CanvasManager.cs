@@ -60,6 +60,7 @@ public class CanvasManager : MonoBehaviour
     }
     void OnGameEnds(CharacterInfo winner, CharacterInfo loser)
     {
+        TournamentManager.gameWinner = winner;
         guiAux.gameObject.SetActive(true);
         // Relies on OnGameBegin having already found the controls.
         controls.SetActive(false);

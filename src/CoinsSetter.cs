@@ -22,7 +22,7 @@ public class CoinsSetter : MonoBehaviour
 
     void SetValue ()
     {
-        // "#,#" adds group separators, e.g. 1234567 as 1,234,567; zero shows as empty text.
-        myText.text = GuiManager.coins.ToString("#,#");
+        // "#,0" adds group separators, e.g. 1234567 as 1,234,567, and shows zero as 0.
+        myText.text = GuiManager.coins.ToString("#,0");
     }
 }

@@ -26,6 +26,6 @@ public class HardCoinsSetter : MonoBehaviour
 
     void SetValue ()
     {
-        myText.text = GuiManager.hardCoins.ToString("#,#");
+        myText.text = GuiManager.hardCoins.ToString("#,0");
     }
 }

@@ -290,9 +290,12 @@ public class TournamentGrid : MonoBehaviour {
             GuiManager.hardCoins += rewardHard;
         }
 
-        // The phase is reset before CleanTournament because that method reruns Start, which reads
-        // it.
+        // The phase and the saved bracket are reset before CleanTournament because that method
+        // reruns Start, which reads them.
         SerializationManager.SaveFile("TournamentPhase", 0);
+        SerializationManager.SaveFile("TournamentCharacters", null);
+        SerializationManager.SaveFile("TournamentWinnersP1", null);
+        storeSelectedCharacters.Clear();
         CleanTournament();
     }
 
@@ -337,8 +340,8 @@ public class TournamentGrid : MonoBehaviour {
 
 
 
-        // Start hides both panels and redraws round one. The saved names are not touched, so Init
-        // restores the same first-round bracket.
+        // Start hides both panels and redraws round one. RestartTournament removed the saved names,
+        // so Init draws a new first-round bracket.
         Start();
     }
 
