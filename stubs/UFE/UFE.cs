@@ -91,6 +91,7 @@ public static class UFE
             player2 = Object.Instantiate(player1);
         }
         ShowScreen("Battle");
+        RemoveFighters();
         if (controls == null)
         {
             controls = Object.Instantiate(config.inputOptions.controlFreak2Prefab);
