@@ -117,11 +117,13 @@ namespace UnityEngine
 
         static bool EndFrame()
         {
-            foreach (Object obj in doomed.ToArray())
+            // An OnDisable may destroy more, in the same frame.
+            while (doomed.Count > 0)
             {
+                Object obj = doomed[0];
+                doomed.RemoveAt(0);
                 Kill(obj);
             }
-            doomed.Clear();
             if (sceneToLoad != null)
             {
                 string scene = sceneToLoad;
