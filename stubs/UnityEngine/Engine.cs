@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float frameTime = 0.05f;
-        public static int frame;
+        static int frame;
         public static Action<string> sceneLoader;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Timer> timers = new List<Timer>();
