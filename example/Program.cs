@@ -63,7 +63,8 @@ public static class Program
         switch (words.Length > 0 ? words[0] : "")
         {
             case "click":
-                Button button = GameObject.Find(argument) == null ? null : GameObject.Find(argument).GetComponent<Button>();
+                GameObject touched = GameObject.Find(argument);
+                Button button = touched == null ? null : touched.GetComponent<Button>();
                 if (button == null)
                 {
                     Console.WriteLine("Nothing to click named " + argument);
