@@ -196,7 +196,9 @@ public class CharacterSelectionManager:MonoBehaviour
         // Falls back to the first idle clip when the character has no selection animation.
         AnimationClip clipSelected = character.selectionAnimation != null ? character.selectionAnimation : character.moves[0].basicMoves.idle.clip1;
         
-        gameObjectPlayer1 = (GameObject)Instantiate(UFE.config.characters[ias.currentItem].characterPrefab);
+        // Removes UFE's preview, still named after the old prefab, before the new one exists.
+        Destroy(GameObject.Find(UFE.config.characters[ias.currentItem].characterPrefab.name + "(Clone)"));
+        gameObjectPlayer1 = (GameObject)Instantiate(UFE.config.characters[ias.currentItem].alternativeCostumes[indexSkin].prefab);
 
      
 
@@ -228,7 +230,6 @@ public class CharacterSelectionManager:MonoBehaviour
         anim.Play("State2");
 
         #region Skois
-        Destroy(GameObject.Find(UFE.config.characters[ias.currentItem].characterPrefab.name + "(Clone)"));
         // Writes into UFE.config, so every later use of this character's prefab spawns this
         // costume; indexSkin must be within alternativeCostumes.
         UFE.config.characters[ias.currentItem].characterPrefab = UFE.config.characters[ias.currentItem].alternativeCostumes[indexSkin].prefab;

@@ -93,9 +93,11 @@ public class CarouselTests : Play
     {
         Do("click Tournament", "click BuySkin2", "click ChooseSkin2");
         Assert.Equal(2, Saved("CurrentSkin"));
-        Assert.Equal("BrutusSelect", GameObject.Find("Brutus(Clone)").GetComponent<Animator>().clip.name);
+        Assert.Equal("BrutusSelect", GameObject.Find("BrutusCostume2(Clone)").GetComponent<Animator>().clip.name);
         Assert.Equal("BrutusCostume2", UFE.config.characters[0].characterPrefab.name);
+        Do("click ChooseSkin0");
+        Assert.True(Shown("BrutusCostume0(Clone)") && !Shown("BrutusCostume2(Clone)"));
         Do("click ArrowRight", "click ChooseSkin0");
-        Assert.Equal("CarlosIdle", GameObject.Find("Carlos(Clone)").GetComponent<Animator>().clip.name);
+        Assert.Equal("CarlosIdle", GameObject.Find("CarlosCostume0(Clone)").GetComponent<Animator>().clip.name);
     }
 }
