@@ -295,7 +295,6 @@ public class TournamentGrid : MonoBehaviour {
         SerializationManager.SaveFile("TournamentPhase", 0);
         SerializationManager.SaveFile("TournamentCharacters", null);
         SerializationManager.SaveFile("TournamentWinnersP1", null);
-        storeSelectedCharacters.Clear();
         CleanTournament();
     }
 
@@ -456,7 +455,8 @@ public class TournamentGrid : MonoBehaviour {
     {
         if (phase == 1)
         {
-
+            // Saves the names shown now, not appended to the list ReadData(1) loaded.
+            storeSelectedCharacters.Clear();
             foreach (Text data in phase1Names)
             {
                 storeSelectedCharacters.Add(data.text);

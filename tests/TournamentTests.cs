@@ -19,6 +19,7 @@ public class TournamentTests : Play
         Assert.Equal(7, drawn.Skip(1).Intersect(UFE.config.characters.Select(c => c.characterName)).Count());
         Do("click Button_Options", "click Tournament", "click Select");
         Assert.Equal(drawn, RoundOne());
+        Assert.Equal(drawn, SerializationManager.ReadFileObject("TournamentCharacters", null));
         Do("click Fight", "wait 0.5", "win", "click Continue");
         Assert.Equal("YOU", Text("Round2Fight1AName"));
         Assert.Contains(Text("Round2Fight1BName"), drawn.GetRange(2, 2));
@@ -35,6 +36,11 @@ public class TournamentTests : Play
         Assert.NotEqual(drawn, RoundOne());
         Assert.Equal(RoundOne(), SerializationManager.ReadFileObject("TournamentCharacters", null));
         Assert.False(Shown("WinPanel"));
+        drawn = RoundOne();
+        Do("click Fight", "wait 0.5", "win", "click Continue");
+        Assert.Contains(Text("Round2Fight1BName"), drawn.GetRange(2, 2));
+        Assert.Contains(Text("Round2Fight2AName"), drawn.GetRange(4, 2));
+        Assert.Contains(Text("Round2Fight2BName"), drawn.GetRange(6, 2));
     }
 
     [Fact]
