@@ -29,7 +29,11 @@ public class TournamentManager : MonoBehaviour {
         if (UFE.GetPlayer1 () == gameWinner) {	
 			winnerPanel.SetActive (true);
 			looserPanel.SetActive (false);
-			GuiManager.coins += prize;
+            // Survival pays in its own block below.
+            if (UFE.gameMode != GameMode.SurvivalMode)
+            {
+                GuiManager.coins += prize;
+            }
 
             // Tournament bouts run as VersusMode. A win advances TournamentPhase by one, and 10
             // marks a loss, which TournamentGrid reads as lost.

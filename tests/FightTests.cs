@@ -81,6 +81,7 @@ public class FightTests : Play
         Assert.Equal(1, Saved("survivalTotal"));
         Assert.Contains("score 1 posted to LEADERBOARD_ID_DEFEND_THE_TITLE", printed);
         Assert.True(Shown("WinnerPanel"));
+        Assert.Equal("1,200", Text("Coins"));
         Do("click Continue", "click Select", "wait 0.5");
         Assert.Equal(600, UFE.GetPlayer1().currentLifePoints);
         Do("lose");
