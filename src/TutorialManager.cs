@@ -122,7 +122,11 @@ public class TutorialManager : MonoBehaviour
             enabled = false;
         }
 
-        // Relies on player and boxingBag, which GameBegin looks up by tag.
+        // player and boxingBag stay null until GameBegin looks them up by tag.
+        if (player == null || boxingBag == null)
+        {
+            return;
+        }
         dist = Vector3.Distance(player.transform.position, boxingBag.transform.position);
 
         // Warns only while a counting step is shown and the player is more than 5 units from the

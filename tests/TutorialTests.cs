@@ -6,7 +6,9 @@ public class TutorialTests : Play
     [Fact]
     public void TutorialShowsItsStepsCountsThreeHitsEachAndEndsSaved()
     {
-        Assert.Contains("UFE: TrainingRoom fight", Do("click Training"));
+        string printed = Do("click Training");
+        Assert.Contains("UFE: TrainingRoom fight", printed);
+        Assert.DoesNotContain("NullReferenceException", printed);
         Assert.Equal(1, Saved("TutorialManager"));
         Do("wait 1.9");
         Assert.False(Shown("TutorialPanel0"));
