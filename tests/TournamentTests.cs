@@ -10,6 +10,14 @@ public class TournamentTests : Play
         return Enumerable.Range(1, 4).SelectMany(i => new[] { Text("Round1Fight" + i + "AName"), Text("Round1Fight" + i + "BName") }).ToList();
     }
 
+    // Each round-two side is one of the two fighters of its round-one fight.
+    static void AssertRoundTwoDrawnFrom(List<string> drawn)
+    {
+        Assert.Contains(Text("Round2Fight1BName"), drawn.GetRange(2, 2));
+        Assert.Contains(Text("Round2Fight2AName"), drawn.GetRange(4, 2));
+        Assert.Contains(Text("Round2Fight2BName"), drawn.GetRange(6, 2));
+    }
+
     [Fact]
     public void BracketIsDrawnOnceAdvancesWithWinsAndRestartDrawsANewOne()
     {
@@ -22,9 +30,7 @@ public class TournamentTests : Play
         Assert.Equal(drawn, SerializationManager.ReadFileObject("TournamentCharacters", null));
         Do("click Fight", "wait 0.5", "win", "click Continue");
         Assert.Equal("YOU", Text("Round2Fight1AName"));
-        Assert.Contains(Text("Round2Fight1BName"), drawn.GetRange(2, 2));
-        Assert.Contains(Text("Round2Fight2AName"), drawn.GetRange(4, 2));
-        Assert.Contains(Text("Round2Fight2BName"), drawn.GetRange(6, 2));
+        AssertRoundTwoDrawnFrom(drawn);
         string printed = Do("click Fight", "wait 0.5", "win", "click Continue");
         Assert.True(Shown("WinPanel"));
         Assert.Equal(new[] { "1,500", "10" }, new[] { Text("RewardCoins"), Text("RewardNotes") });
@@ -38,9 +44,7 @@ public class TournamentTests : Play
         Assert.False(Shown("WinPanel"));
         drawn = RoundOne();
         Do("click Fight", "wait 0.5", "win", "click Continue");
-        Assert.Contains(Text("Round2Fight1BName"), drawn.GetRange(2, 2));
-        Assert.Contains(Text("Round2Fight2AName"), drawn.GetRange(4, 2));
-        Assert.Contains(Text("Round2Fight2BName"), drawn.GetRange(6, 2));
+        AssertRoundTwoDrawnFrom(drawn);
     }
 
     [Fact]
