@@ -229,7 +229,7 @@ public class CharacterSelectionManager:MonoBehaviour
         anim.runtimeAnimatorController = overrideController;
         anim.Play("State2");
 
-        #region Skois
+        #region Skins
         // Writes into UFE.config, so every later use of this character's prefab spawns this
         // costume; indexSkin must be within alternativeCostumes.
         UFE.config.characters[ias.currentItem].characterPrefab = UFE.config.characters[ias.currentItem].alternativeCostumes[indexSkin].prefab;

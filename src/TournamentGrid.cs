@@ -258,12 +258,12 @@ public class TournamentGrid : MonoBehaviour {
             rewardHardTxt.text = rewardHard.ToString("#,#");
 
 
-            #region Number 6 GAMESERVICES
+            #region GameServices
             GameServicesManager.instance.ReportAchievement("win");
 
             #endregion
 
-            #region Number 15 ANALYTICS
+            #region Analytics
             AnalyticsManager.instance.SendEvent("Tournament", "Win", string.Empty, -1);
             #endregion
         }
@@ -271,7 +271,7 @@ public class TournamentGrid : MonoBehaviour {
         {
             lostPanel.SetActive(true);
 
-            #region Number 15 ANALYTICS
+            #region Analytics
             AnalyticsManager.instance.SendEvent("Tournament", "Lose", string.Empty, -1);
             #endregion
         }
