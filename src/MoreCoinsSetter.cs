@@ -25,20 +25,20 @@ public class MoreCoinsSetter : MonoBehaviour
     }
     void OnEnable()
     {
-        SetSkin();
-        GuiManager.OnChangeCoins += SetSkin;
+        SetValue();
+        GuiManager.OnChangeCoins += SetValue;
         Adman.OnGetReward += GetReward;
     }
     void OnDisable()
     {
-        GuiManager.OnChangeCoins -= SetSkin;
+        GuiManager.OnChangeCoins -= SetValue;
         Adman.OnGetReward -= GetReward;
     }
     /// <summary>
     /// Reruns on coin changes; ChangeButton alters both balances, so both are current after an
     /// exchange.
     /// </summary>
-    void SetSkin()
+    void SetValue()
     {
         watchAmountText.text = watchAmount.ToString("#,#");
         changeAmountText.text = changeAmount.ToString();
