@@ -198,7 +198,7 @@ public class CharacterSelectionManager:MonoBehaviour
         
         // Removes UFE's preview, still named after the old prefab, before the new one exists.
         Destroy(GameObject.Find(UFE.config.characters[ias.currentItem].characterPrefab.name + "(Clone)"));
-        gameObjectPlayer1 = (GameObject)Instantiate(UFE.config.characters[ias.currentItem].alternativeCostumes[indexSkin].prefab);
+        gameObjectPlayer1 = Instantiate(UFE.config.characters[ias.currentItem].alternativeCostumes[indexSkin].prefab);
 
      
 

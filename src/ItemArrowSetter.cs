@@ -102,7 +102,7 @@ public class ItemArrowSetter : MonoBehaviour
     }
     void SetInitCurrentItem()
     {
-        OwnCharacterInfo option = GuiManager.GetSelectedBoxer();
+        GuiManager.GetSelectedBoxer();
     }
     /// <summary>
     /// Rebuilds the panel for currentItem; the fighter's skins list needs at least as many entries

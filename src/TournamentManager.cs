@@ -13,8 +13,6 @@ public class TournamentManager : MonoBehaviour {
 
     int tournamentPhase;
 
-    GameObject canvasTemp;
-
 	// Use this for initialization
 	void Start () {
         // The spawned control prefab is found by its "(Clone)" name and hidden so the result
