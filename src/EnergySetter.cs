@@ -22,7 +22,7 @@ public class EnergySetter : MonoBehaviour
 
     void SetValue ()
     {
-        // Shows current over max, e.g. "7/10"; the 10 is fixed text, not read from energyMax.
-        myText.text = GuiManager.energy.ToString() + "/" + 10;
+        // Shows current over max, e.g. "7/10".
+        myText.text = GuiManager.energy.ToString() + "/" + GuiManager.energyMax;
     }
 }
