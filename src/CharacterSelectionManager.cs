@@ -197,8 +197,8 @@ public class CharacterSelectionManager:MonoBehaviour
         AnimationClip clipSelected = character.selectionAnimation != null ? character.selectionAnimation : character.moves[0].basicMoves.idle.clip1;
         
         // Removes UFE's preview, still named after the old prefab, before the new one exists.
-        Destroy(GameObject.Find(UFE.config.characters[ias.currentItem].characterPrefab.name + "(Clone)"));
-        gameObjectPlayer1 = Instantiate(UFE.config.characters[ias.currentItem].alternativeCostumes[indexSkin].prefab);
+        Destroy(GameObject.Find(character.characterPrefab.name + "(Clone)"));
+        gameObjectPlayer1 = Instantiate(character.alternativeCostumes[indexSkin].prefab);
 
      
 
